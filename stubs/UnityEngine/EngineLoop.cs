@@ -157,8 +157,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return (float)EngineLoop.now; } }
-
-		public static float deltaTime { get { return (float)EngineLoop.FrameTime; } }
 	}
 
 	public class WaitForSeconds

@@ -169,6 +169,7 @@ namespace UnityEngine
 					child.gameObject.Propagate(nowActive);
 		}
 
+		// As in Unity, a RectTransform takes the place of the plain Transform.
 		void Attach(Component c)
 		{
 			c.gameObject = this;
@@ -198,7 +199,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			// As in Unity, a RectTransform takes the place of the plain Transform.
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			if (inScene && activeInHierarchy)
