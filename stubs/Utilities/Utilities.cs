@@ -13,7 +13,6 @@ using UnityEngine;
 public static class Messenger
 {
 	static readonly Dictionary<string, Delegate> listeners = new Dictionary<string, Delegate>();
-	static readonly HashSet<string> permanentMessages = new HashSet<string>();
 
 	public static void AddListener<T>(string eventType, Action<T> handler)
 	{
@@ -29,7 +28,8 @@ public static class Messenger
 			listeners[eventType] = Delegate.Remove(current, handler);
 	}
 
-	public static void MarkAsPermanent(string eventType) { permanentMessages.Add(eventType); }
+	// Listeners are never cleared on a scene load here, so every message is already permanent.
+	public static void MarkAsPermanent(string eventType) { }
 
 	// A message nobody listens to is dropped.
 	public static void Broadcast<T>(string eventType, T arg1)
