@@ -146,7 +146,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in GameObject.scene.Where(g => g.transform.parent == null).ToList())
 				Object.Destroy(g);
-			GameObject.scene.Clear();
 			routines.Clear();
 			calls.Clear();
 			frame = 0;
