@@ -153,5 +153,9 @@ public class DressTests : SceneTest
 
 		Messenger.Broadcast("WearDress", "Missing_You2");
 		Assert.Null(body.sprite);
+
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Chapter2");
+		Messenger.Broadcast("WearDress", "S1_You2Dress_Default");
+		Assert.Null(body.sprite);
 	}
 }

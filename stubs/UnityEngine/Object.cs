@@ -288,8 +288,7 @@ namespace UnityEngine
 		{
 			if (destroyed)
 				return;
-			if (inScene && activeInHierarchy)
-				Propagate(false);
+			SetActive(false);
 			if (transform.parent != null)
 				transform.parent.children.Remove(transform);
 			transform.parentTransform = null;
