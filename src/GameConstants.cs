@@ -17,7 +17,7 @@ public class GameConstants {
 
 	public static bool isPNSURLOpened;
 	public static bool isStoryOrderFetched;
-	public static bool isShowingLocationPermission;
+	public static bool isShowingLocationPermission = true;
 	public static bool askLocationPermission;
 	public static bool isInterstitialLoaded;
 

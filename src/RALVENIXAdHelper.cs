@@ -24,6 +24,13 @@ public class RALVENIXAdHelper {
 	}
 
 	public static void ShowRewardedVideo(string placement){
-		AdNetwork.ShowRewardedVideo(placement);
+		AdNetwork.ShowRewardedVideo(placement, onRewardedVideoWatched);
+	}
+
+	/// <summary>
+	/// The network reports the video watched to the end; the reward is the remote setting.
+	/// </summary>
+	static void onRewardedVideoWatched(){
+		StoreConstants.totalCoins += StoreConstants.Rewarded_Coins;
 	}
 }

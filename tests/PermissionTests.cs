@@ -49,9 +49,8 @@ public class PermissionTests : SceneTest
 		Launch(popup);
 		Assert.True(popup.activeSelf);
 
-		// The explicit ask shows the popup on the first ask, with no rationale for location.
+		// The first explicit ask of a run shows the popup, with no rationale for location.
 		popup.SetActive(false);
-		GameConstants.isShowingLocationPermission = true;
 		helper.askForPermissionExplicit();
 		Assert.True(popup.activeSelf);
 		Assert.True(GameConstants.askLocationPermission);

@@ -10,6 +10,8 @@ using Xunit;
 // The scripts share static state, so every test starts from a cleared scene and clean state.
 public abstract class SceneTest
 {
+	static readonly bool askAtStart = GameConstants.isShowingLocationPermission;
+
 	protected SceneTest() { Reset(); }
 
 	protected static void Reset()
@@ -23,7 +25,7 @@ public abstract class SceneTest
 		GameConstants.currentLanguage = "English";
 		GameConstants.isPNSURLOpened = false;
 		GameConstants.isStoryOrderFetched = false;
-		GameConstants.isShowingLocationPermission = false;
+		GameConstants.isShowingLocationPermission = askAtStart;
 		GameConstants.askLocationPermission = false;
 		GameConstants.isInterstitialLoaded = false;
 		GameConstants.InterstitialTimer = 60;

@@ -115,5 +115,9 @@ public class StoryUITests : SceneTest
 		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
 		ui.watchAVideoCoinsPopup();
 		Assert.Equal(new[] { "rewarded video storymode_coins" }, AdNetwork.requests);
+		Assert.Equal(20, StoreConstants.totalCoins);
+		AdNetwork.RewardedVideoWatched();
+		AdNetwork.RewardedVideoWatched();
+		Assert.Equal(45, StoreConstants.totalCoins);
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-ins for the outside services: Google Analytics, AppsFlyer, the ad network and the
 // localisation asset. The analytics and the ad network print each call; the ad network shows
-// nothing. TextLocalization reads a key=value table per language from the text asset
+// nothing, and the host reports a rewarded video watched. TextLocalization reads a key=value table per language from the text asset
 // Resources/Localization/<language>.
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +54,22 @@ public class AdNetwork
 
 	public static void ShowInterstitial() { Ask("interstitial"); }
 
-	public static void ShowRewardedVideo(string placement) { Ask("rewarded video " + placement); }
+	static System.Action pendingVideo;
+
+	public static void ShowRewardedVideo(string placement, System.Action watched)
+	{
+		Ask("rewarded video " + placement);
+		pendingVideo = watched;
+	}
+
+	// The host reports the pending rewarded video watched to the end, as the network would.
+	public static void RewardedVideoWatched()
+	{
+		System.Action watched = pendingVideo;
+		pendingVideo = null;
+		if (watched != null)
+			watched();
+	}
 
 	static void Ask(string request)
 	{
