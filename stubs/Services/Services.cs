@@ -1,7 +1,7 @@
 // Stand-ins for the outside services: Google Analytics, AppsFlyer, the ad network and the
 // localisation asset. The analytics and the ad network print each call; the ad network shows
-// nothing, and the host reports a rewarded video watched. TextLocalization reads a key=value table per language from the text asset
-// Resources/Localization/<language>.
+// nothing, and the host reports a rewarded video watched. TextLocalization reads a key=value
+// table per language from the text asset Resources/Localization/<language>.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
