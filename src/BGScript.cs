@@ -3,6 +3,8 @@ using UnityEngine;
 public class BGScript : MonoBehaviour {
 
 	public string bgName = string.Empty;
+
+	Sprite builtSprite;
 	
 	private Sprite GetSpriteFromResources(string name){
 		
@@ -43,7 +45,13 @@ public class BGScript : MonoBehaviour {
 		tex.LoadImage(System.Convert.FromBase64String (b64_str));
 		
 		Sprite sprite = Sprite.Create(tex, new Rect (0f,0f,tex.width,tex.height), new Vector2(0.5f,0.5f));
-		
+		// The new sprite replaces the one built last on the renderer, so that one and its texture go.
+		if(builtSprite != null)
+		{
+			Destroy(builtSprite.texture);
+			Destroy(builtSprite);
+		}
+		builtSprite = sprite;
 		return sprite;
 		
 	}

@@ -16,6 +16,8 @@ public class LevelDressScript : MonoBehaviour {
 
 	public string purhcasedDressName  = string.Empty;
 
+	Sprite builtSprite;
+
 	void OnEnable() {
 		Messenger.AddListener<string>("WearDress", WearDress);
 		Messenger.MarkAsPermanent("WearDress");
@@ -97,6 +99,12 @@ public class LevelDressScript : MonoBehaviour {
 		Texture2D tex = new Texture2D(1, 1, TextureFormat.ARGB32, false);
 		tex.LoadImage(System.Convert.FromBase64String(encoded));
 		Sprite theSprite = Sprite.Create(tex, new Rect(0,0,tex.width,tex.height), new Vector2(0.5f, 0.5f) );
+		// The new sprite replaces the one built last on the renderer, so that one and its texture go.
+		if (builtSprite != null) {
+			Destroy(builtSprite.texture);
+			Destroy(builtSprite);
+		}
+		builtSprite = theSprite;
 		return theSprite;
 	}
 }

@@ -98,19 +98,19 @@ public class RALVENIXDynamic : MonoBehaviour
 			yield return req;
 			if(req.error == null) {
 				Debug.Log ("interstitial frequncy fetched");	
-				Hashtable reqData =	 (Hashtable)MiniJSON.jsonDecode(req.text);
-				Hashtable result = reqData ["result"] as Hashtable;
-				Hashtable promo = result ["ingame_promo"] as Hashtable;	
-				Hashtable promos = result ["more_games"] as Hashtable;	
-				Hashtable one = promos ["one"] as Hashtable;
-				Hashtable two = promos ["two"] as Hashtable;
-				Hashtable three = promos ["three"] as Hashtable;
+				Hashtable reqData =	 MiniJSON.jsonDecode(req.text) as Hashtable;
+				Hashtable result = reqData?["result"] as Hashtable;
+				Hashtable promo = result?["ingame_promo"] as Hashtable;	
+				Hashtable promos = result?["more_games"] as Hashtable;	
+				Hashtable one = promos?["one"] as Hashtable;
+				Hashtable two = promos?["two"] as Hashtable;
+				Hashtable three = promos?["three"] as Hashtable;
 
 				if (result != null)
 				{
 					
 					// The locals serve only as TryParse targets. A constant is assigned only when
-					// parsing succeeds, so a malformed entry keeps the previous value.
+					// parsing succeeds, so a malformed or missing entry keeps the previous value.
 					int newFreq  = GameConstants.InterstitialTimer;
 					int newCoinPack_Free = StoreConstants.CoinPack_Free;
 					int newCoinPack_1 = StoreConstants.CoinPack_1;
@@ -168,198 +168,209 @@ public class RALVENIXDynamic : MonoBehaviour
 						// fetched list replaces the saved order completely, even when it is
 						// shorter.
 						ArrayList sorders = extras["story_order"] as ArrayList;
-						
-
-						Debug.Log ("EXTRAS ARRRRR"+Convert.ToInt32(sorders[1]));
-						List<int> fetchedArray = new List<int>();
-						for (int i =0 ; i < sorders.Count ; i++)
+						// Without story_order the saved order is kept.
+						if (sorders != null)
 						{
-							if(Convert.ToInt32(sorders[i]) <= GameConstants.totalNumberOfStories)
+							if (sorders.Count > 1)
 							{
-								fetchedArray.Add(Convert.ToInt32(sorders[i]));	
+								Debug.Log ("EXTRAS ARRRRR"+Convert.ToInt32(sorders[1]));
 							}
+							List<int> fetchedArray = new List<int>();
+							for (int i =0 ; i < sorders.Count ; i++)
+							{
+								if(Convert.ToInt32(sorders[i]) <= GameConstants.totalNumberOfStories)
+								{
+									fetchedArray.Add(Convert.ToInt32(sorders[i]));	
+								}
+							}
+							PlayerPrefsX.SetIntArray ("story_order",fetchedArray.ToArray ());
+							GameConstants.isStoryOrderFetched = true;
 						}
-						PlayerPrefsX.SetIntArray ("story_order",fetchedArray.ToArray ());
-						GameConstants.isStoryOrderFetched = true;
 
-						bool coinpackFree = int.TryParse (extras ["coinpack_free"].ToString ().Trim (), out newCoinPack_Free);
+						bool coinpackFree = int.TryParse (extras ["coinpack_free"]?.ToString ().Trim (), out newCoinPack_Free);
 						if (coinpackFree)
 						{
 							StoreConstants.CoinPack_Free = newCoinPack_Free;
 						}	
-						bool coinpack1 = int.TryParse (extras ["coinpack_1"].ToString ().Trim (), out newCoinPack_1);
+						bool coinpack1 = int.TryParse (extras ["coinpack_1"]?.ToString ().Trim (), out newCoinPack_1);
 						if (coinpack1)
 						{
 							StoreConstants.CoinPack_1 = newCoinPack_1;
 						}	
-						bool coinpack2 = int.TryParse (extras ["coinpack_2"].ToString ().Trim (), out newCoinPack_2);
+						bool coinpack2 = int.TryParse (extras ["coinpack_2"]?.ToString ().Trim (), out newCoinPack_2);
 						if (coinpack2)
 						{
 							StoreConstants.CoinPack_2 = newCoinPack_2;
 						}	
-						bool coinpack3 = int.TryParse (extras ["coinpack_3"].ToString ().Trim (), out newCoinPack_3);
+						bool coinpack3 = int.TryParse (extras ["coinpack_3"]?.ToString ().Trim (), out newCoinPack_3);
 						if (coinpack3)
 						{
 							StoreConstants.CoinPack_3 = newCoinPack_3;
 						}	
-						bool movepackFree = int.TryParse (extras ["movepack_free"].ToString ().Trim (), out newMovePack_Free);
+						bool movepackFree = int.TryParse (extras ["movepack_free"]?.ToString ().Trim (), out newMovePack_Free);
 						if (movepackFree)
 						{
 							StoreConstants.MovePack_Free = newMovePack_Free;
 						}	
-						bool movepack1 = int.TryParse (extras ["movepack_1"].ToString ().Trim (), out newMovePack_1);
+						bool movepack1 = int.TryParse (extras ["movepack_1"]?.ToString ().Trim (), out newMovePack_1);
 						if (movepack1)
 						{
 							StoreConstants.MovePack_1 = newMovePack_1;
 						}	
-						bool movepack2 = int.TryParse (extras ["movepack_2"].ToString ().Trim (), out newMovePack_2);
+						bool movepack2 = int.TryParse (extras ["movepack_2"]?.ToString ().Trim (), out newMovePack_2);
 						if (movepack2)
 						{
 							StoreConstants.MovePack_2 = newMovePack_2;
 						}	
-						bool movepack3 = int.TryParse (extras ["movepack_3"].ToString ().Trim (), out newMovePack_3);
+						bool movepack3 = int.TryParse (extras ["movepack_3"]?.ToString ().Trim (), out newMovePack_3);
 						if (movepack3)
 						{
 							StoreConstants.MovePack_3 = newMovePack_3;
 						}	
-						bool rewardedMoves = int.TryParse (extras ["rewarded_moves"].ToString ().Trim (), out newRewardedMoves);
+						bool rewardedMoves = int.TryParse (extras ["rewarded_moves"]?.ToString ().Trim (), out newRewardedMoves);
 						if (rewardedMoves)
 						{
 							StoreConstants.Rewarded_Moves = newRewardedMoves;
 						}	
-						bool rewardedCoins = int.TryParse (extras ["rewarded_coins"].ToString ().Trim (), out newRewardedCoins);
+						bool rewardedCoins = int.TryParse (extras ["rewarded_coins"]?.ToString ().Trim (), out newRewardedCoins);
 						if (rewardedCoins)
 						{
 							StoreConstants.Rewarded_Coins = newRewardedCoins;
 						}
-						bool firstTimeHintPrice = int.TryParse (extras ["first_time_hint_price"].ToString ().Trim (), out newfirstTimeHintPrice);
+						bool firstTimeHintPrice = int.TryParse (extras ["first_time_hint_price"]?.ToString ().Trim (), out newfirstTimeHintPrice);
 						if (firstTimeHintPrice)
 						{
 							DynamicConstants.firstTimeHintPrice = newfirstTimeHintPrice;
 						}
-						bool hintAlreadyUsedPrice = int.TryParse (extras ["hint_already_used_price"].ToString ().Trim (), out newhintAlreadyUsedPrice);
+						bool hintAlreadyUsedPrice = int.TryParse (extras ["hint_already_used_price"]?.ToString ().Trim (), out newhintAlreadyUsedPrice);
 						if (hintAlreadyUsedPrice)
 						{
 							DynamicConstants.hintAlreadyUsedPrice = newhintAlreadyUsedPrice;
 						}
-						bool levelEndCoinsAwarded = int.TryParse (extras ["level_end_coins_awarded"].ToString ().Trim (), out newlevelEndCoinsAwarded);
+						bool levelEndCoinsAwarded = int.TryParse (extras ["level_end_coins_awarded"]?.ToString ().Trim (), out newlevelEndCoinsAwarded);
 						if (levelEndCoinsAwarded)
 						{
 							DynamicConstants.levelEndCoinsAwarded = newlevelEndCoinsAwarded;
 						}
-						bool coinsAwardedAtStart = int.TryParse (extras ["coins_awarded_at_start"].ToString ().Trim (), out newcoinsAwardedAtStart);
+						bool coinsAwardedAtStart = int.TryParse (extras ["coins_awarded_at_start"]?.ToString ().Trim (), out newcoinsAwardedAtStart);
 						if (coinsAwardedAtStart)
 						{
 							DynamicConstants.CoinsAwardedAtStart = newcoinsAwardedAtStart;
 						}
-						bool movesAwardedAtStart = int.TryParse (extras ["moves_awarded_at_start"].ToString ().Trim (), out newmovesAwardedAtStart);
+						bool movesAwardedAtStart = int.TryParse (extras ["moves_awarded_at_start"]?.ToString ().Trim (), out newmovesAwardedAtStart);
 						if (movesAwardedAtStart)
 						{
 							DynamicConstants.MovesAwardedAtStart = newmovesAwardedAtStart;
 						}
-						bool coinsrequired = int.TryParse (extras ["coins_required_for_dialogue"].ToString ().Trim (), out newcoinsrequiredfordialogue);
+						bool coinsrequired = int.TryParse (extras ["coins_required_for_dialogue"]?.ToString ().Trim (), out newcoinsrequiredfordialogue);
 						if (coinsrequired)
 						{
 							DynamicConstants.CoinsRequiredForDialgoue = newcoinsrequiredfordialogue;
 						}
-						bool coinsrequiredleftdress = int.TryParse (extras ["coins_required_for_left_dress"].ToString ().Trim (), out newcoinsrequiredforleftdress);
+						bool coinsrequiredleftdress = int.TryParse (extras ["coins_required_for_left_dress"]?.ToString ().Trim (), out newcoinsrequiredforleftdress);
 						if (coinsrequiredleftdress)
 						{
 							DynamicConstants.CoinsRequiredForLeftDress = newcoinsrequiredforleftdress;
 						}
-						bool coinsrequiredrightdress = int.TryParse (extras ["coins_required_for_right_dress"].ToString ().Trim (), out newcoinsrequiredforrightdress);
+						bool coinsrequiredrightdress = int.TryParse (extras ["coins_required_for_right_dress"]?.ToString ().Trim (), out newcoinsrequiredforrightdress);
 						if (coinsrequiredrightdress)
 						{
 							DynamicConstants.CoinsRequiredForRightDress = newcoinsrequiredforrightdress;
 						}
-						bool coinsrequiredaccessory = int.TryParse (extras ["coins_required_for_accessory"].ToString ().Trim (), out newcoinsrequiredforaccessory);
+						bool coinsrequiredaccessory = int.TryParse (extras ["coins_required_for_accessory"]?.ToString ().Trim (), out newcoinsrequiredforaccessory);
 						if (coinsrequiredaccessory)
 						{
 							DynamicConstants.CoinsRequiredForAccessory = newcoinsrequiredforaccessory;
 						}
-						bool coinsUnlockingStory1 = int.TryParse (extras ["coins_for_unlocking_story1"].ToString ().Trim (), out newcoinsforunlockingstory1);
+						bool coinsUnlockingStory1 = int.TryParse (extras ["coins_for_unlocking_story1"]?.ToString ().Trim (), out newcoinsforunlockingstory1);
 						if (coinsUnlockingStory1)
 						{
 							DynamicConstants.CoinsForUnlockingStory1 = newcoinsforunlockingstory1;
 						}
-						bool movesGivenStory1 = int.TryParse (extras ["moves_given_for_unlocking_story1"].ToString ().Trim (), out newmovesgivenforunlockingstory1);
+						bool movesGivenStory1 = int.TryParse (extras ["moves_given_for_unlocking_story1"]?.ToString ().Trim (), out newmovesgivenforunlockingstory1);
 						if (movesGivenStory1)
 						{
 							DynamicConstants.MovesGivenForUnlockingStory1 = newmovesgivenforunlockingstory1;
 						}
-						bool coinsUnlockingStory2 = int.TryParse (extras ["coins_for_unlocking_story2"].ToString ().Trim (), out newcoinsforunlockingstory2);
+						bool coinsUnlockingStory2 = int.TryParse (extras ["coins_for_unlocking_story2"]?.ToString ().Trim (), out newcoinsforunlockingstory2);
 						if (coinsUnlockingStory2)
 						{
 							DynamicConstants.CoinsForUnlockingStory2 = newcoinsforunlockingstory2;
 						}
-						bool movesGivenStory2 = int.TryParse (extras ["moves_given_for_unlocking_story2"].ToString ().Trim (), out newmovesgivenforunlockingstory2);
+						bool movesGivenStory2 = int.TryParse (extras ["moves_given_for_unlocking_story2"]?.ToString ().Trim (), out newmovesgivenforunlockingstory2);
 						if (movesGivenStory2)
 						{
 							DynamicConstants.MovesGivenForUnlockingStory2 = newmovesgivenforunlockingstory2;
 						}
-						bool coinsUnlockingStory3 = int.TryParse (extras ["coins_for_unlocking_story3"].ToString ().Trim (), out newcoinsforunlockingstory3);
+						bool coinsUnlockingStory3 = int.TryParse (extras ["coins_for_unlocking_story3"]?.ToString ().Trim (), out newcoinsforunlockingstory3);
 						if (coinsUnlockingStory3)
 						{
 							DynamicConstants.CoinsForUnlockingStory3 = newcoinsforunlockingstory3;
 						}
-						bool movesGivenStory3 = int.TryParse (extras ["moves_given_for_unlocking_story3"].ToString ().Trim (), out newmovesgivenforunlockingstory3);
+						bool movesGivenStory3 = int.TryParse (extras ["moves_given_for_unlocking_story3"]?.ToString ().Trim (), out newmovesgivenforunlockingstory3);
 						if (movesGivenStory3)
 						{
 							DynamicConstants.MovesGivenForUnlockingStory3 = newmovesgivenforunlockingstory3;
 						}
-						bool coinsUnlockingStory4 = int.TryParse (extras ["coins_for_unlocking_story4"].ToString ().Trim (), out newcoinsforunlockingstory4);
+						bool coinsUnlockingStory4 = int.TryParse (extras ["coins_for_unlocking_story4"]?.ToString ().Trim (), out newcoinsforunlockingstory4);
 						if (coinsUnlockingStory4)
 						{
 							DynamicConstants.CoinsForUnlockingStory4 = newcoinsforunlockingstory4;
 						}
-						bool movesGivenStory4 = int.TryParse (extras ["moves_given_for_unlocking_story4"].ToString ().Trim (), out newmovesgivenforunlockingstory4);
+						bool movesGivenStory4 = int.TryParse (extras ["moves_given_for_unlocking_story4"]?.ToString ().Trim (), out newmovesgivenforunlockingstory4);
 						if (movesGivenStory4)
 						{
 							DynamicConstants.MovesGivenForUnlockingStory4 = newmovesgivenforunlockingstory4;
 						}
-						bool freeMovesTime = int.TryParse (extras ["free_moves_timer"].ToString ().Trim (), out newfreemovestimer);
+						bool freeMovesTime = int.TryParse (extras ["free_moves_timer"]?.ToString ().Trim (), out newfreemovestimer);
 						if (freeMovesTime)
 						{
 							DynamicConstants.freeMovesTime = newfreemovestimer;
 						}	
-						bool timerMovesAward = int.TryParse (extras ["timer_moves_awarded"].ToString ().Trim (), out newtimermovesaward);
+						bool timerMovesAward = int.TryParse (extras ["timer_moves_awarded"]?.ToString ().Trim (), out newtimermovesaward);
 						if (timerMovesAward)
 						{
 							DynamicConstants.timerMovesAward = newtimermovesaward;
 						}
 
-						// timer_text is stored as-is, with no parsing.
-						DynamicConstants.timerText = extras ["timer_text"].ToString ();
+						// timer_text, when sent, is stored as-is, with no parsing.
+						if (extras ["timer_text"] != null)
+						{
+							DynamicConstants.timerText = extras ["timer_text"].ToString ();
+						}
 					}
 					// This flag is set even without extras, so a later run of this coroutine skips
 					// the defaults.
 					DynamicConstants.OnlineValuesFetched = true;
 
-					// Banners download one after another. bUrlLoad turns true only after all three
-					// textures are assigned, so readers should check it before using promoTex1-3
-					// or the click URLs.
-					promoURL1 = new WWW(one["image_url"].ToString());
-					clickURL1 = one["click_url"].ToString();
-					promoCampaign1 = one["campaign"].ToString();
+					// Banners download one after another when the reply has all three. bUrlLoad
+					// turns true only when all three downloads succeed, so readers should check it
+					// before using promoTex1-3 or the click URLs.
+					if (one != null && two != null && three != null)
+					{
+						promoURL1 = new WWW(one["image_url"].ToString());
+						clickURL1 = one["click_url"].ToString();
+						promoCampaign1 = one["campaign"].ToString();
 
-					yield return promoURL1;
-					promoTex1 = promoURL1.texture;
+						yield return promoURL1;
+						promoTex1 = promoURL1.texture;
 
-					promoURL2 = new WWW(two["image_url"].ToString());
-					clickURL2 = two["click_url"].ToString();
-					promoCampaign2 = two["campaign"].ToString();
+						promoURL2 = new WWW(two["image_url"].ToString());
+						clickURL2 = two["click_url"].ToString();
+						promoCampaign2 = two["campaign"].ToString();
 
-					yield return promoURL2;
-					promoTex2 = promoURL2.texture;
+						yield return promoURL2;
+						promoTex2 = promoURL2.texture;
 
-					promoURL3 = new WWW(three["image_url"].ToString());
-					clickURL3 = three["click_url"].ToString();
-					promoCampaign3 = three["campaign"].ToString();
+						promoURL3 = new WWW(three["image_url"].ToString());
+						clickURL3 = three["click_url"].ToString();
+						promoCampaign3 = three["campaign"].ToString();
 
-					yield return promoURL3;
-					promoTex3 = promoURL3.texture;
+						yield return promoURL3;
+						promoTex3 = promoURL3.texture;
 
-					bUrlLoad = true;
+						bUrlLoad = promoURL1.error == null && promoURL2.error == null && promoURL3.error == null;
+					}
 					// Writes PlayerPrefs to disk, including the fetched story order.
 					PlayerPrefs.Save ();
 				}

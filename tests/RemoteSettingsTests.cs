@@ -16,8 +16,13 @@ public class RemoteSettingsTests : SceneTest
 
 	static void Fetch(string result)
 	{
+		Serve("{\"result\":{" + result + "\"more_games\":{\"one\":" + Promo + ",\"two\":" + Promo + ",\"three\":" + Promo + "}}}");
+	}
+
+	static void Serve(string reply)
+	{
 		string file = Path.Combine(Path.GetTempPath(), "dynamic_data_test.json");
-		File.WriteAllText(file, "{\"result\":{" + result + "\"more_games\":{\"one\":" + Promo + ",\"two\":" + Promo + ",\"three\":" + Promo + "}}}");
+		File.WriteAllText(file, reply);
 		GameConstants.dynamicDataLink = "file://" + file;
 		Make<RALVENIXDynamic>("Dynamic");
 		EngineLoop.Run(1);
@@ -81,5 +86,18 @@ public class RemoteSettingsTests : SceneTest
 		Assert.False(GameConstants.isStoryOrderFetched);
 		Assert.True(DynamicConstants.OnlineValuesFetched);
 		Assert.Equal(new[] { 2, 1, 4, 3 }, PlayerPrefsX.GetIntArray("story_order"));
+
+		// A reply without banners applies what it has; one that is not JSON keeps the defaults.
+		// Both still make the starting grant.
+		Reset();
+		Serve("{\"result\":{\"interstitial_timer\":20}}");
+		Assert.Equal(20, GameConstants.InterstitialTimer);
+		Assert.True(DynamicConstants.OnlineValuesFetched);
+		Assert.Equal(50, StoreConstants.totalCoins);
+
+		Reset();
+		Serve("not json");
+		Assert.False(DynamicConstants.OnlineValuesFetched);
+		Assert.Equal(50, StoreConstants.totalCoins);
 	}
 }

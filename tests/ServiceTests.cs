@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Prime31;
 using UnityEngine;
@@ -60,7 +61,11 @@ public class ServiceTests : SceneTest
 		string log = Capture(() => EngineLoop.Frame());
 		Assert.Contains("Register Failed: ", log);
 
-		GoogleCloudMessagingManager.registrationSucceededEvent("a b&c");
+		// Focus lost twice still leaves one handler: the id is sent once.
+		EngineLoop.Focus(false);
+		EngineLoop.Focus(false);
+		string registered = Capture(() => GoogleCloudMessagingManager.registrationSucceededEvent("a b&c"));
+		Assert.Single(Regex.Matches(registered, "Registration Recieved"));
 		EngineLoop.Frame();
 		string query = "?registration_id=a+b%26c&app_id=112&app_version=1.4&apns_env=production";
 		Assert.True(received.Wait(10000));
