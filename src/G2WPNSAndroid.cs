@@ -51,9 +51,7 @@ public class G2WPNSAndroid : MonoBehaviour
 		if (!focus)
 		{
 			// Removing first keeps each handler subscribed once, however often focus is lost.
-			GoogleCloudMessagingManager.registrationSucceededEvent -= onRegistrationReceived;
-			GoogleCloudMessagingManager.notificationReceivedEvent -= onNotificationReceived;
-			GoogleCloudMessagingManager.registrationFailedEvent -= onRegFailed;
+			OnDisable ();
 			GoogleCloudMessagingManager.registrationSucceededEvent += onRegistrationReceived;
 			GoogleCloudMessagingManager.notificationReceivedEvent += onNotificationReceived;
 			GoogleCloudMessagingManager.registrationFailedEvent += onRegFailed;
