@@ -34,16 +34,13 @@ public static class ExtensionMethods
     {
 
         // Cast<int> throws unless the elements are boxed ints.
-        int[] intArray = arr.Cast<int>().ToArray();
-
-        var lst = intArray.Cast<int>().ToList();
+        var lst = arr.Cast<int>().ToList();
         // Only the first occurrence is moved; a missing storyNumber is still inserted at the
         // front.
         lst.Remove(storyNumber);
         lst.Insert(0, storyNumber);
-        intArray = lst.ToArray();
 
-        return intArray;
+        return lst.ToArray();
 
     }
 }
