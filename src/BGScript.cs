@@ -39,10 +39,9 @@ public class BGScript : MonoBehaviour {
 		{
 			return Resources.Load<Sprite>(name);
 		}
-		string b64_str = System.Convert.ToBase64String(asset.bytes);
 		// The 1x1 size is only a placeholder, because LoadImage resizes the texture to the image.
 		Texture2D tex =  new Texture2D(1,1,TextureFormat.ARGB32,false);
-		tex.LoadImage(System.Convert.FromBase64String (b64_str));
+		tex.LoadImage(asset.bytes);
 		
 		Sprite sprite = Sprite.Create(tex, new Rect (0f,0f,tex.width,tex.height), new Vector2(0.5f,0.5f));
 		// The new sprite replaces the one built last on the renderer, so that one and its texture go.

@@ -52,9 +52,7 @@ public class LevelDressScript : MonoBehaviour {
 	}
 
 	public void WearDress(string s) {
-		string tmp = s;
-		tmp = tmp.ToLower();
-		if(tmp.Contains(characterName.ToLower())) {
+		if(s.ToLower().Contains(characterName.ToLower())) {
 			// Without canWear the old sprite is cleared first, so nothing is shown if the load
 			// below finds no asset.
 			if(!canWear) {
@@ -67,9 +65,7 @@ public class LevelDressScript : MonoBehaviour {
 	}
 
 	void wearPurchasedDress(string s) {
-		string tmp = s;
-		tmp = tmp.ToLower();
-		if(tmp.Contains(characterName.ToLower())) {
+		if(s.ToLower().Contains(characterName.ToLower())) {
 			if(!canWear) {
 				GetComponent<SpriteRenderer>().sprite = null;
 			}
@@ -88,16 +84,15 @@ public class LevelDressScript : MonoBehaviour {
 	/// </summary>
 	Sprite GetSpriteFromResourcesNew(string name){
 
-		TextAsset loaded = (TextAsset)Resources.Load(name, typeof(TextAsset)) as TextAsset;
+		TextAsset loaded = Resources.Load(name, typeof(TextAsset)) as TextAsset;
 
 	    // Check if the file is actually found
 		if (loaded == null){
 			return Resources.Load<Sprite>(name);
 		}
 	
-		string encoded = System.Convert.ToBase64String(loaded.bytes);
 		Texture2D tex = new Texture2D(1, 1, TextureFormat.ARGB32, false);
-		tex.LoadImage(System.Convert.FromBase64String(encoded));
+		tex.LoadImage(loaded.bytes);
 		Sprite theSprite = Sprite.Create(tex, new Rect(0,0,tex.width,tex.height), new Vector2(0.5f, 0.5f) );
 		// The new sprite replaces the one built last on the renderer, so that one and its texture go.
 		if (builtSprite != null) {
