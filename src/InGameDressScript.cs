@@ -59,13 +59,13 @@ public class InGameDressScript : MonoBehaviour {
 		rightCharacterObject.SetActive(true);
 		Debug.Log("==========Selected Char==========::" + GameConstants.SelectedCharacter);
 		// SelectedCharacter is 1-based, while the characters array is 0-based.
-		leftCharacter = GameObject.Instantiate(characters[GameConstants.SelectedCharacter - 1]) as GameObject;
+		leftCharacter = GameObject.Instantiate(characters[GameConstants.SelectedCharacter - 1]);
 		leftCharacter.transform.position = Vector3.zero;
 		// With worldPositionStays false, the prefab's local layout is kept under the panel slot.
 		leftCharacter.transform.SetParent(leftCharacterObject.transform, false);
 		
 		
-		rightCharacter = GameObject.Instantiate(characters[GameConstants.SelectedCharacter - 1]) as GameObject;
+		rightCharacter = GameObject.Instantiate(characters[GameConstants.SelectedCharacter - 1]);
 		rightCharacter.transform.position = Vector3.zero;
 		rightCharacter.transform.SetParent(rightCharacterObject.transform, false);
 
