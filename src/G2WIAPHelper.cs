@@ -55,19 +55,15 @@ public class G2WIAPHelper : MonoBehaviour
 
 	void QueryProducts()
 	{
-		string[] skus = null;
-		string[] consumables;
-				
-		skus = new[] { GameConstants.IAP_COINPACK_1, GameConstants.IAP_COINPACK_2,
+		string[] skus = new[] { GameConstants.IAP_COINPACK_1, GameConstants.IAP_COINPACK_2,
 			GameConstants.IAP_COINPACK_3 , 
 			GameConstants.IAP_MOVEPACK_1 ,
 			GameConstants.IAP_MOVEPACK_2, 
 			GameConstants.IAP_MOVEPACK_3 };
-		consumables = skus;
 		
 
 		// All six SKUs are also passed as consumables.
-		IAP.requestProductData( skus, consumables, productList => {
+		IAP.requestProductData( skus, skus, productList => {
 			Utils.logObject( productList );
 			if (productList != null)
 			{
@@ -83,10 +79,7 @@ public class G2WIAPHelper : MonoBehaviour
 					// price. INR is blanked so only the store's price string shows; any other code
 					// is prefixed as-is.
 					currency = productList[0].currencyCode;
-				if(currency == "USD")
-					{
-					}
-				else if (currency == "INR")
+				if (currency == "INR")
 					{
 					currency = string.Empty;
 					}
