@@ -68,11 +68,11 @@ public class G2WPNSAndroid : MonoBehaviour
 	{
 		Debug.Log( "JSONDict: " + jsonDict );
 
-		int bad = int.Parse (jsonDict ["badge"].ToString ());
+		int badge = int.Parse (jsonDict ["badge"].ToString ());
 		message = jsonDict["message"].ToString();
 		string url = jsonDict["open_url"].ToString();
 
-		Debug.Log( "Badge: " + bad +" URL: " + url);
+		Debug.Log( "Badge: " + badge +" URL: " + url);
 
 		if (!string.IsNullOrEmpty (url))
 		{
@@ -84,10 +84,6 @@ public class G2WPNSAndroid : MonoBehaviour
 				Application.OpenURL (url);
 			}
 		}
-
-		//Reset Badge value from notification
-		bad = 0;
-		url = String.Empty;
 	}
 
 	string pnsEnvironment = "production";
