@@ -67,7 +67,6 @@ public class RALVENIXPermissionHelper : MonoBehaviour
 	/// </summary>
 	public void ShowPermissionPopup ()
 	{
-		string locationPermission = "android.permission.ACCESS_COARSE_LOCATION";
 		if (!EtceteraAndroid.checkSelfPermission (locationPermission) && !PlayerPrefs.HasKey ("LocationPermissionAsked"))
 		{
 			PlayerPrefs.SetInt ("LocationPermissionAsked", 1);
@@ -100,19 +99,19 @@ public class RALVENIXPermissionHelper : MonoBehaviour
 		// Requests only the permissions still missing, using the same request code in every case.
 		if (!EtceteraAndroid.checkSelfPermission (locationPermission) && !EtceteraAndroid.checkSelfPermission (recordAudioPermission))
 		{
-			EtceteraAndroid.requestPermissions(new string[] {"android.permission.ACCESS_COARSE_LOCATION" , "android.permission.RECORD_AUDIO"}, 575757);
+			EtceteraAndroid.requestPermissions(new string[] {locationPermission , recordAudioPermission}, 575757);
 		}
 		else
 		{
 			if (!EtceteraAndroid.checkSelfPermission (locationPermission))
 			{
-				EtceteraAndroid.requestPermissions(new string[] {"android.permission.ACCESS_COARSE_LOCATION"}, 575757);
+				EtceteraAndroid.requestPermissions(new string[] {locationPermission}, 575757);
 			}
 			else
 			{
 				if (!EtceteraAndroid.checkSelfPermission (recordAudioPermission))
 				{
-					EtceteraAndroid.requestPermissions(new string[] {"android.permission.RECORD_AUDIO"}, 575757);
+					EtceteraAndroid.requestPermissions(new string[] {recordAudioPermission}, 575757);
 				}
 			}
 		}
@@ -121,26 +120,25 @@ public class RALVENIXPermissionHelper : MonoBehaviour
 	void AskLocationPermission()
 	{
 		GameConstants.isShowingLocationPermission = true;
-		string[] permissions = {"android.permission.ACCESS_COARSE_LOCATION"};
-		Debug.Log ("Location Rationale: "+EtceteraAndroid.shouldShowRequestPermissionRationale (permissions [0]) +" "+ EtceteraAndroid.checkSelfPermission (permissions [0]));
+		Debug.Log ("Location Rationale: "+EtceteraAndroid.shouldShowRequestPermissionRationale (locationPermission) +" "+ EtceteraAndroid.checkSelfPermission (locationPermission));
 
 		// The popup shows on the first ask (askLocationPermission unset, no rationale) and
 		// afterwards only while Android reports a rationale. Once a permission is granted, no
 		// branch fires.
-		if (!EtceteraAndroid.checkSelfPermission (permissions [0]) && !GameConstants.askLocationPermission && !EtceteraAndroid.shouldShowRequestPermissionRationale (permissions [0]))
+		if (!EtceteraAndroid.checkSelfPermission (locationPermission) && !GameConstants.askLocationPermission && !EtceteraAndroid.shouldShowRequestPermissionRationale (locationPermission))
 		{
 			GameConstants.askLocationPermission = true;
 			RALVENIXBackButtonHelper.ispopupOn = true;
 			permissionPopup.SetActive (true);
 			G2WGAHelper.LogEvent ("Ad Permission", "Seen");
 		}
-		else if (!EtceteraAndroid.checkSelfPermission (permissions [0]) &&  GameConstants.askLocationPermission && EtceteraAndroid.shouldShowRequestPermissionRationale (permissions [0]))
+		else if (!EtceteraAndroid.checkSelfPermission (locationPermission) &&  GameConstants.askLocationPermission && EtceteraAndroid.shouldShowRequestPermissionRationale (locationPermission))
 		{
 			RALVENIXBackButtonHelper.ispopupOn = true;
 			permissionPopup.SetActive (true);
 			G2WGAHelper.LogEvent ("Ad Permission", "Seen");
 		}
-		else if (!EtceteraAndroid.checkSelfPermission (permissions [0]) && !GameConstants.askLocationPermission &&  EtceteraAndroid.shouldShowRequestPermissionRationale (permissions [0]))
+		else if (!EtceteraAndroid.checkSelfPermission (locationPermission) && !GameConstants.askLocationPermission &&  EtceteraAndroid.shouldShowRequestPermissionRationale (locationPermission))
 		{
 			RALVENIXBackButtonHelper.ispopupOn = true;
 			permissionPopup.SetActive (true);
