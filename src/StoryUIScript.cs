@@ -147,28 +147,14 @@ public class StoryUIScript : MonoBehaviour
     /// </summary>
     public void branchAchievements(int value)
     {
-        if (value == 1)
-        {
-            var temp = GameConstants.currentStoryNumber;
-            PlayerPrefs.SetInt(temp.ToString() + GameConstants.currentChapterNumber.ToString() + value.ToString(), 1);
-        }
-        else
-        {
-            var temp = GameConstants.currentStoryNumber;
-            PlayerPrefs.SetInt(temp.ToString() + GameConstants.currentChapterNumber.ToString() + value.ToString(), 1);
-        }
+        PlayerPrefs.SetInt(GameConstants.currentStoryNumber.ToString() + GameConstants.currentChapterNumber.ToString() + value.ToString(), 1);
 
         {
             // The achievement needs both option 1 and option 2 saved for this chapter, so it takes
             // more than one playthrough; other values are stored but never counted.
-            var temp = GameConstants.currentStoryNumber;
-            var temp2 = PlayerPrefs.GetInt(temp.ToString() + GameConstants.currentChapterNumber.ToString() + "1");
-            if (temp2 == 1)
+            if (PlayerPrefs.GetInt(GameConstants.currentStoryNumber.ToString() + GameConstants.currentChapterNumber.ToString() + "1") == 1)
             {
-                var temp1 = GameConstants.currentStoryNumber;
-                var temp3 = PlayerPrefs.GetInt(temp1.ToString() + GameConstants.currentChapterNumber.ToString() + "2");
-
-                if (temp3 == 1)
+                if (PlayerPrefs.GetInt(GameConstants.currentStoryNumber.ToString() + GameConstants.currentChapterNumber.ToString() + "2") == 1)
                 {
                     // Only these story and chapter pairs carry a branch achievement.
                     if (GameConstants.currentStoryNumber == 2 && GameConstants.currentChapterNumber == 7)
@@ -345,9 +331,7 @@ public class StoryUIScript : MonoBehaviour
         foreach (Flowchart f in flowchart)
         {
             Debug.Log("BLOCK NAME OUT" + f.GetName());
-            List<Block> highFiveBlockList = new List<Block>();
-            highFiveBlockList.AddRange(f.GetComponents<Block>());
-            foreach (Block b in highFiveBlockList)
+            foreach (Block b in f.GetComponents<Block>())
             {
                 if (b.IsExecuting())
                 {
