@@ -59,21 +59,20 @@ public class CharacterSelectionScript : MonoBehaviour {
 	/// </summary>
 	public void showAvatar(int num){
 		selectButton.interactable = true;
-		string further="Greeting";
 		if(num==1){
-			characterAnimators[0].Play(further,0);
+			characterAnimators[0].Play("Greeting",0);
 			animateAvatar(girl1,posLeft);
 			animateAvatarBack(girl2,posLeft);
 			animateAvatarBack(girl3,posLeft);
 		}
 		if(num==2){
-			characterAnimators[1].Play(further,0);
+			characterAnimators[1].Play("Greeting",0);
 			animateAvatar(girl2,posLeft);
 			animateAvatarBack(girl1,posLeft);
 			animateAvatarBack(girl3,posLeft);
 		}
 		if(num==3){
-			characterAnimators[2].Play(further,0);
+			characterAnimators[2].Play("Greeting",0);
 			animateAvatar(girl3,posLeft);
 			animateAvatarBack(girl1,posLeft);
 			animateAvatarBack(girl2,posLeft);
@@ -121,23 +120,20 @@ public class CharacterSelectionScript : MonoBehaviour {
 		                     "Story "+GameConstants.getFullStoryName(GameConstants.currentStoryNumber),
 		                     "Character "+GameConstants.SelectedCharacter,
 		                     1);
-		string resultAction="Victorious";
-		string resultAction1="Disagree";
-		string resultAction2="Sadness";
 		if(GameConstants.SelectedCharacter==1){
-			characterAnimators[0].Play(resultAction,0);
-			characterAnimators[1].Play(resultAction1,0);
-			characterAnimators[2].Play(resultAction2,0);
+			characterAnimators[0].Play("Victorious",0);
+			characterAnimators[1].Play("Disagree",0);
+			characterAnimators[2].Play("Sadness",0);
 		}
 		if(GameConstants.SelectedCharacter==2){
-			characterAnimators[1].Play(resultAction,0);
-			characterAnimators[0].Play(resultAction1,0);
-			characterAnimators[2].Play(resultAction2,0);
+			characterAnimators[1].Play("Victorious",0);
+			characterAnimators[0].Play("Disagree",0);
+			characterAnimators[2].Play("Sadness",0);
 		}
 		if(GameConstants.SelectedCharacter==3){
-			characterAnimators[2].Play(resultAction,0);
-			characterAnimators[1].Play(resultAction1,0);
-			characterAnimators[0].Play(resultAction2,0);
+			characterAnimators[2].Play("Victorious",0);
+			characterAnimators[1].Play("Disagree",0);
+			characterAnimators[0].Play("Sadness",0);
 		}
 		// The 3-second delay lets the reaction animations play before the name panel replaces
 		// them.
