@@ -7,7 +7,6 @@ public class DateMaster : MonoBehaviour
     private DateTime currentDate;
     private DateTime oldDate;
     public static DateMaster instance;
-    private long temp;
 
     /// <summary>
     /// The first instance survives scene loads, and any later copy destroys itself.
@@ -30,9 +29,6 @@ public class DateMaster : MonoBehaviour
         currentDate = System.DateTime.Now;
 		// With no saved date the default is now, so the first launch measures zero days.
 		oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("DateString", System.DateTime.Now.ToBinary().ToString())));
-
-        // time difference
-        TimeSpan difference = currentDate.Subtract(oldDate);
     }
 
     public double returnDays()
