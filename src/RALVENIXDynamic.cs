@@ -100,7 +100,6 @@ public class RALVENIXDynamic : MonoBehaviour
 				Debug.Log ("interstitial frequncy fetched");	
 				Hashtable reqData =	 MiniJSON.jsonDecode(req.text) as Hashtable;
 				Hashtable result = reqData?["result"] as Hashtable;
-				Hashtable promo = result?["ingame_promo"] as Hashtable;	
 				Hashtable promos = result?["more_games"] as Hashtable;	
 				Hashtable one = promos?["one"] as Hashtable;
 				Hashtable two = promos?["two"] as Hashtable;
