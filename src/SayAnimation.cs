@@ -551,12 +551,10 @@ public class SayAnimation : Command, ILocalizable
 			}
 		}
 
-		string displayText1 = flowchart.SubstituteVariables(displayText);
-
 		// The first flag clears earlier text unless extendPrevious is set. Continue is passed as
 		// the callback, so the block resumes when the dialog finishes, not when this method
 		// returns.
-		sayDialog.Say(displayText1, !extendPrevious, waitForClick, fadeWhenDone, stopVoiceover, voiceOverClip, delegate {
+		sayDialog.Say(flowchart.SubstituteVariables(displayText), !extendPrevious, waitForClick, fadeWhenDone, stopVoiceover, voiceOverClip, delegate {
 			Continue();
 		});
 
