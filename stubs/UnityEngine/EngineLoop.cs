@@ -75,9 +75,9 @@ namespace UnityEngine
 			return frame > r.frame;
 		}
 
-		static List<MonoBehaviour> Running()
+		static MonoBehaviour[] Running()
 		{
-			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return Object.FindObjectsOfType<MonoBehaviour>();
 		}
 
 		static bool Live(MonoBehaviour b)
