@@ -229,7 +229,7 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>()
 		{
-			Component[] found = (Component[])GetComponentsInChildren(typeof(T), false);
+			Component[] found = GetComponentsInChildren(typeof(T), false);
 			return found.Length > 0 ? (T)(object)found[0] : default(T);
 		}
 
